@@ -40,6 +40,7 @@ public class Audianpicklevel1 : MonoBehaviour
 					LorryLights.SetActive(false);
 
 			MainCamera = GameObject.FindWithTag ("MainCamera");
+			Navigator = GameObject.FindWithTag ("Navigator");
 
 
 			Audiance1 = GameObject.FindWithTag ("Audiance");

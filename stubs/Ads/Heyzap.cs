@@ -20,6 +20,7 @@ public abstract class HZAd<TKind>
     public static void fetch(string tag)
     {
         if (fill) fetched.Add(tag);
+        else fetched.Remove(tag);
     }
 
     public static bool isAvailable(string tag) => fetched.Contains(tag);

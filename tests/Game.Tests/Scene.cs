@@ -24,6 +24,28 @@ static class Scene
         return g;
     }
 
+    public static Texture Tex(string name) => new Texture { name = name };
+
+    /// <summary>A touch control; the rect in fractions of the screen from the top-left.</summary>
+    public static TouchScreenVal Control(float x, float y, float width, float height) =>
+        new TouchScreenVal { rect = new Rect(x, y, width, height), texture = Tex("control") };
+
+    /// <summary>The player as a level holds it (tagged Enemy, a box, an Animator, MovementScript and its
+    /// touch controls), and the main camera with HeroCamera.</summary>
+    public static GameObject Player(float x = 0, float z = 0)
+    {
+        GameObject player = Obj("Hero", "Enemy", x, 0, z);
+        player.AddComponent<Collider>();
+        player.AddComponent<Animator>();
+        MovementScript movement = player.AddComponent<MovementScript>();
+        movement.touchMove = Control(0.05f, 0.6f, 0.2f, 0.3f);
+        movement.touchDragRotate = Control(0.5f, 0, 0.5f, 1);
+        GameObject camera = Obj("MainCamera", "MainCamera");
+        camera.AddComponent<Camera>();
+        camera.AddComponent<HeroCamera>().hero = player.transform;
+        return player;
+    }
+
     public static void Run(float seconds, float step = 0.1f)
     {
         for (int i = (int)Math.Round(seconds / step); i > 0; i--) Engine.Frame(step);

@@ -27,9 +27,9 @@ public class AnimationList : MonoBehaviour {
 			if (distance <  2.7f) {
 				if (Application.loadedLevelName == "Level1") {
 					ragdoll = (GameObject)Instantiate(audienceRagd, gameObject.transform.position, gameObject.transform.rotation);
-					Destroy (gameObject);
-					// Game over comes 3 seconds after the hit; Invoke still runs although the
-					// object is destroyed in this same frame.
+					// Hidden, not destroyed: a destroyed object's Invokes are dropped, and the game
+					// over comes 3 seconds after the hit.
+					gameObject.SetActive (false);
 					Invoke ("GameOverDeath", 3);
 					gameOver2 = true;
 				} else {

@@ -45,6 +45,8 @@ public class Audianpicklevel1 : MonoBehaviour
 
 			Audiance1 = GameObject.FindWithTag ("Audiance");
 				AudianceSet = GameObject.FindWithTag ("SetAudiance");
+				Audiance1.SetActive (false);
+				AudianceSet.SetActive (false);
 
 			// Progress lives in PlayerPrefs and is reset on every level start; Counter gates the
 			// second portal.

@@ -47,8 +47,9 @@ public class EnteringCollider : MonoBehaviour {
 		}
 	}
 
-	// The player gets out beside the car.
+	// The player gets out beside the car; the button is offered again once the player is at the door.
 	public void NotChild () {
+		button = false;
 		player.transform.parent = null;
 		player.transform.position = transform.position + transform.rotation * new Vector3(-2f, 0, 0);
 		player.SetActive(true);

@@ -236,10 +236,10 @@ public class LabelsScipt9 : MonoBehaviour {
             EnteringCollider.button = false;
             camera1.SetActive(true);
             Invoke("CameraChange",5f);
-            // Only this guard stops the cutscene setup from repeating. oneTime stays true in this
-            // stage.
             oneTimePosition = false;
             mainScript.SetActive(false);
+            // Clearing oneTime stops all of this block on later calls, as in LabelsScipt6.
+            oneTime = false;
           }
           buttons.SetActive(false);
           timerClass.SetActive(false);

@@ -15,13 +15,17 @@ public class TouchScreenVal {
 		return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
 	}
 
-	// The finger held on the control: with anywhere, any finger on the screen; else one that began on it.
+	bool On (Touch touch) {
+		return Pixels().Contains(new Vector2(touch.position.x, Screen.height - touch.position.y));
+	}
+
+	// The finger held on the control: with anywhere, one on it now, wherever it began; else one that began on it.
 	bool Held (bool anywhere, out Touch held) {
 		held = new Touch();
 		bool found = false;
 		foreach (Touch touch in Input.touches) {
 			if (touch.phase == TouchPhase.Began) {
-				if (Pixels().Contains(new Vector2(touch.position.x, Screen.height - touch.position.y))) {
+				if (On(touch)) {
 					fingerId = touch.fingerId;
 				} else if (touch.fingerId == fingerId) {
 					fingerId = -1;
@@ -31,7 +35,7 @@ public class TouchScreenVal {
 				if (touch.fingerId == fingerId) {
 					fingerId = -1;
 				}
-			} else if (!found && (anywhere || touch.fingerId == fingerId)) {
+			} else if (!found && (anywhere ? On(touch) : touch.fingerId == fingerId)) {
 				held = touch;
 				found = true;
 			}

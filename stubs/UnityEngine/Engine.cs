@@ -121,12 +121,16 @@ namespace UnityEngine
         internal static void Invoke(MonoBehaviour owner, string method, float delay, float repeat) =>
             invokes.Add(new Pending { owner = owner, method = method, due = time + delay, repeat = repeat });
 
-        /// <summary>Runs the due Invokes in time order; they run even when their object is gone.</summary>
+        /// <summary>
+        /// Runs the due Invokes in time order. As in Unity, those of a destroyed behaviour or object are
+        /// dropped; an inactive or disabled one's still run.
+        /// </summary>
         static void RunInvokes()
         {
             for (Pending next; (next = invokes.Where(p => p.due <= time + 1e-6).OrderBy(p => p.due).FirstOrDefault()) != null;)
             {
                 invokes.Remove(next);
+                if (!next.owner.gameObject.inScene || !next.owner.gameObject.components.Contains(next.owner)) continue;
                 if (next.repeat > 0)
                     invokes.Add(new Pending { owner = next.owner, method = next.method, due = next.due + next.repeat, repeat = next.repeat });
                 Send(next.owner, next.method);

@@ -33,6 +33,7 @@ public class CombatTests
         ChangetoMilitary.drawWeaponFire = true;
         Assert.Equal(2.5f, Drag(player), 2);
         ChangetoMilitary.drawWeaponFire = false;
+        Engine.Touch(1, Pad(0, 0));
         Assert.Equal(17, Drag(player), 2);
         Assert.Equal(3, Engine.Drawn.Count(d => d.what == "control"));
         player.transform.rotation = Quaternion.identity;

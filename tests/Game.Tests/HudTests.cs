@@ -146,8 +146,10 @@ public class HudTests
         Assert.Equal(29, player.transform.position.x, 3);
         Assert.True(Drew("button:Get Out") && !Drew("health"));
 
+        entering.GetComponent<Collider>().size = Vector3.one;
         Tap(Screen.width * 0.9f, Screen.height * 0.5f);
         Assert.True(entering.makeChild && Movement().enabled && player.activeInHierarchy);
+        Assert.False(Drew("button:Get In"));
         Assert.False(entering.buttons.activeSelf);
         Assert.Equal(28, player.transform.position.x, 3);
     }

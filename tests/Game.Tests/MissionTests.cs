@@ -157,6 +157,10 @@ public class MissionTests
         Run(10);
         AssertActive(true, "MainCamera", "Hero", "weapon");
         Assert.Contains("Get In to The Car", Drawn);
+        GetInOrOut();
+        AssertActive(true, "buttons");
+        GetInOrOut();
+        AssertActive(true, "Hero");
     }
 
     [Fact]

@@ -17,9 +17,14 @@ public class ObjectiveTests
 
         New();
         GUIManager.gameOver = false;
-        Obj("GameOver").AddComponent<GameOver>();
+        GameObject over = Obj("GameOver");
+        over.AddComponent<GameOver>();
         Frame();
         Time.timeScale = 0;
+        Run(5);
+        Assert.False(GUIManager.gameOver);
+        Object.Destroy(over);
+        Time.timeScale = 1;
         Run(5);
         Assert.False(GUIManager.gameOver);
     }

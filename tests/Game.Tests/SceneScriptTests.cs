@@ -49,6 +49,7 @@ public class SceneScriptTests
         Assert.Equal(2, Splining(intro.gameObject));
         Tap(640, 360);
         Chased(intro);
+        Assert.True(movement.enabled);
 
         intro = Intro();
         intro.transform.position = new Vector3(48.1f, 0, 0);
@@ -137,11 +138,14 @@ public class SceneScriptTests
     public void Level1AudienceIsDroppedThroughTwoPortals()
     {
         Audianpicklevel1 pick = Pick<Audianpicklevel1>();
+        Assert.Null(GameObject.FindWithTag("Audiance") ?? GameObject.FindWithTag("SetAudiance"));
         LightsFlash(pick);
         Drive(pick, pick.Majic_Point);
         Prefs(1, 0);
+        Assert.NotNull(GameObject.FindWithTag("SetAudiance"));
         Drive(pick, pick.Majic_Point1);
         Prefs(2, 10);
+        Assert.True(GameObject.FindWithTag("SetAudiance") == null && GameObject.FindWithTag("Audiance") != null);
         Assert.Equal("True", PlayerPrefs.GetString("AudianceDropped"));
         Assert.False(navigator.activeSelf);
         WinScreenAfter(1.8f);

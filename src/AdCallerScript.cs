@@ -213,16 +213,20 @@ public class AdCallerScript : MonoBehaviour {
 			case 4: //Reward Video
 				adKey = "onRewardVideo";
 				break;
-			// adKey stays null here, and the int.Parse below then throws.
+			// adKey stays null here.
 			default:
 				Debug.Log("Invalid value from server");
 				break;
 		}
 
 
-		// The stored value is server text or a DB default; text that is not a number makes
-		// int.Parse throw, and then the flags are never reset.
-		switch (int.Parse(PlayerPrefs.GetString(adKey))) {
+		// The stored value is server text or a DB default; text that is not a number is an invalid
+		// value from the server and takes the default case.
+		int adValue;
+		if (!int.TryParse(PlayerPrefs.GetString(adKey), out adValue)) {
+			adValue = -1;
+		}
+		switch (adValue) {
 			case 0: //No Ad here
 				Debug.Log("No ad here");
 				break;

@@ -131,10 +131,10 @@ public class ChangetoMilitary : MonoBehaviour {
 						GameObject gg = (GameObject)Instantiate(bloodPrefab, g ,hitRotation);
 						Destroy(gg,0.2f);
 					}
-					Invoke("StopFire",0.2f);
-					gun.Fire();
-					checkBullet=false;
 				}
+				Invoke("StopFire",0.2f);
+				gun.Fire();
+				checkBullet=false;
 			}
 		}
 	}

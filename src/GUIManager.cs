@@ -222,7 +222,7 @@ public class GUIManager : MonoBehaviour {
 		{
 		entering.enabled = true;	
 		Pause_Ad=true;
-		AudioListener.volume = 1;
+		AudioListener.volume = PlayerPrefs.GetInt("Sound")==0 ? 0 : 1;
 		pause = false;			
 		if(Application.loadedLevelName == "Level16")
 		{
@@ -296,7 +296,7 @@ public class GUIManager : MonoBehaviour {
 		{
 		Application.LoadLevel(1); 
 		Load();
-		GoogleAnalyticsV3.instance.LogEvent("Gangster Girle", "Game Over", "Menu", 1);
+		GoogleAnalyticsV3.instance.LogEvent("Gangster Girl", "Game Over", "Menu", 1);
 		
 		}
 		}

@@ -25,9 +25,10 @@ GameObject instantiategang;
 	// Update is called once per frame
 	void Update () {
 	
+	// The copy is the dropped gangster; the template stays hidden.
 	if(stopCar)
 	{
-	gangster.SetActive(true);
+	gangster.SetActive(false);
 	
 	}
 	

@@ -113,10 +113,11 @@ public class LabelsScipt6 : MonoBehaviour {
     }
   /// <summary>
   /// Runs 10 seconds after RecoverPlayer. It raises the static final-point flag, then kills the
-  /// player if distance4 is under 15.
+  /// player if the mafia object is within 15 units of the effect.
   /// </summary>
   void RecoverNavigator() {
     activateFinalPoint = true;
+                distance4 = Vector3.Distance (magicEffect.transform.position, mafia.transform.position);
                 Debug.Log(distance4);
                 if (distance4 < 15) {
                     dieMafia.DiePlayer();
@@ -165,7 +166,7 @@ public class LabelsScipt6 : MonoBehaviour {
     void LevelComplete(){
 
 
-      cameraComplete.SetActive(false);
+      if (cameraComplete != null) cameraComplete.SetActive(false);
       entering.Level2Complete();
     }
     void TurnOffMagic()
@@ -249,7 +250,7 @@ public class LabelsScipt6 : MonoBehaviour {
 				// Stage marker kept in PlayerPrefs for other scripts.
 				PlayerPrefs.SetInt ("Counter", 1);
 			}
-         if (!GUIManager.gameOver || !GUIManager.missionComplete || !GUIManager.gameOver) {
+         if (!GUIManager.gameOver && !GUIManager.missionComplete && !GUIManager.gameOver) {
              if (distance > 30) {
                   if (enteringCollider.makeChild == false) {
                        GUI.Label (new Rect (Screen.width * 0.24f, Screen.height * 0.15f, Screen.width * 0.3f, Screen.height * 0.1f), "Reach the Bank before time is Up!", guiStyle);

@@ -72,6 +72,7 @@ public class LabelsScipt8 : MonoBehaviour {
         // ChangeCamera2.
         insideCar1 = GameObject.FindGameObjectWithTag("PartnerMafiaCar");
         partner = GameObject.FindGameObjectWithTag("PartnerMafia");
+        insideCar2 = GameObject.Find("InsideCar2");
         gameOver = false;
         CarToChase = GameObject.FindGameObjectWithTag("ChaseCar");
         oneTime = true;
@@ -111,6 +112,7 @@ public class LabelsScipt8 : MonoBehaviour {
     }
     void RecoverNavigator() {
         activateFinalPoint = true;
+        distance4 = Vector3.Distance(magicEffect.transform.position, mafia.transform.position);
         Debug.Log(distance4);
         if (distance4 < 15) {
             dieMafia.DiePlayer();
@@ -158,7 +160,7 @@ public class LabelsScipt8 : MonoBehaviour {
 
     void LevelComplete() {
 
-        cameraComplete.SetActive(false);
+        if (cameraComplete != null) cameraComplete.SetActive(false);
         entering.Level2Complete();
     }
     void TurnOffMagic() {
@@ -248,10 +250,12 @@ public class LabelsScipt8 : MonoBehaviour {
                           player.transform.rotation = magicEffect.transform.rotation;
 						  
 						 
-                          // Leaving the oneTime branch here sends later calls to the final-point
-                          // branch below.
+                          // Leaving the oneTime branch once the fade-out is done sends later calls
+                          // to the final-point branch below.
+                          if (alphaChange2 < 0.1f) {
                           oneTime = false;
                         activateFinalPoint = true;
+                          }
 
                         }
 

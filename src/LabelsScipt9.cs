@@ -166,7 +166,7 @@ public class LabelsScipt9 : MonoBehaviour {
     void LevelComplete(){
 
 
-      cameraComplete.SetActive(false);
+      if (cameraComplete != null) cameraComplete.SetActive(false);
       entering.Level2Complete();
     }
     void TurnOffMagic()

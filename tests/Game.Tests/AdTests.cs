@@ -132,6 +132,8 @@ public class AdTests
         Assert.Contains("Chartboost interstitial shows", Moment("Pause"));
         Assert.Contains("Unity Ads video shows", Moment("GameOver"));
         Assert.DoesNotContain("shows", Moment("LevelClear"));
+        PlayerPrefs.SetString("onLevelClear", "x");
+        Assert.Contains("Chartboost interstitial shows", Moment("LevelClear"));
         Assert.True(ads.isRewardVideo());
         Assert.Contains("Chartboost rewarded video shows", Moment("RewardVideo"));
         Assert.Contains("Admob banner banner removed", Printed(ads.destroyBanner));

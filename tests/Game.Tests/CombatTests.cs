@@ -161,6 +161,8 @@ public class CombatTests
         military.Military();
         Engine.Touch(3, new Vector2(Screen.width * 0.875f, Screen.height * 0.25f));
         Assert.Equal(3, Shots(1));
+        GameObject.Find("Cop").SetActive(false);
+        Assert.Equal(3, Shots(1));
         Engine.Release(3);
 
         Gunman("Level24", 100);

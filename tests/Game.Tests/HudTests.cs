@@ -60,6 +60,7 @@ public class HudTests
         Assert.Equal(1, Time.timeScale);
         Assert.True(entering.enabled && Movement().enabled);
         Assert.False(entering.buttons.activeSelf);
+        Assert.Equal(0, AudioListener.volume);
     }
 
     [Fact]

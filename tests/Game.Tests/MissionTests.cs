@@ -75,6 +75,7 @@ public class MissionTests
         Wire(car.AddComponent<EnteringCollider>());
         Wire(Named("TimerClass").AddComponent<TimerClass>()).timer = 100;
         Wire(Named("GUIManager").AddComponent<GUIManager>());
+        Add("labels7").AddComponent<labelsScipt7>();
         GameObject holder = Add("Labels");
         MonoBehaviour labels = level == "Level16" ? Wire(holder.AddComponent<LabelsScipt6>())
             : level == "Level25" ? Wire(holder.AddComponent<LabelsScipt8>()) : Wire(holder.AddComponent<LabelsScipt9>());
@@ -131,6 +132,7 @@ public class MissionTests
         Assert.Contains("blackScreen", Drawn);
         Run(6);
         Assert.Equal(Named("magicEffect").transform.position, Named("Hero").transform.position);
+        Run(3);
         AssertActive(true, "navigator", "MagicEffectDest");
         AssertActive(false, "magicEffect");
         Assert.Equal(2, PlayerPrefs.GetInt("Counter"));
@@ -139,6 +141,8 @@ public class MissionTests
         Assert.True(GUIManager.missionComplete);
         Assert.False(labels.enabled);
         Assert.Contains("MissionCompleteDialouge", Drawn);
+        Engine.SendMessage(labels.gameObject, "ChangeCamera2", null);
+        Assert.Equal(300, Named("TimerClass").GetComponent<TimerClass>().timer);
     }
 
     [Fact]
@@ -186,6 +190,9 @@ public class MissionTests
         foreach (string level in levels)
         {
             MonoBehaviour labels = Build(level);
+            labels.Invoke("RecoverPlayer", 0);
+            Run(10.2f);
+            Assert.False(DieScript.gameOver);
             Engine.Press(KeyCode.Escape);
             Run(0.2f);
             Assert.False(labels.enabled);
@@ -198,6 +205,8 @@ public class MissionTests
             Run(3.1f);
             Assert.True(GUIManager.gameOver);
             Assert.False(labels.enabled);
+            Engine.SendMessage(labels.gameObject, "LevelComplete", null);
+            Assert.True(GUIManager.missionComplete);
         }
     }
 

@@ -236,6 +236,7 @@ public class SceneScriptTests
         Assert.Null(GameObject.Find("DropCamera"));
         Assert.NotNull(GameObject.Find("MainCamera"));
         Assert.Null(GameObject.Find("Gangster(Clone)"));
+        Assert.Null(GameObject.Find("Gangster"));
     }
 
     [Fact]

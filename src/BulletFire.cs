@@ -42,7 +42,7 @@ void Update ()
 
 			void StartFiring()
 			{
-					GameObject bulletinstantiate = (GameObject)Instantiate(bullet, instantiatingPoint.transform.position, instantiatingPoint.transform.rotation) as GameObject; 
+					GameObject bulletinstantiate = (GameObject)Instantiate(bullet, instantiatingPoint.transform.position, instantiatingPoint.transform.rotation); 
 					bulletinstantiate.rigidbody.AddForce (bulletinstantiate.transform.forward * 3000 * Time.deltaTime);
 					// Bullets that hit nothing are removed after 3 s.
 					Destroy (bulletinstantiate, 3);

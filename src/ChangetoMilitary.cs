@@ -127,9 +127,8 @@ public class ChangetoMilitary : MonoBehaviour {
 						hit.collider.gameObject.GetComponentInChildren<HealthDecrease>().Health();
 
 						Quaternion hitRotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
-						Vector3 g = hit.point;
-						GameObject gg = (GameObject)Instantiate(bloodPrefab, g ,hitRotation);
-						Destroy(gg,0.2f);
+						GameObject blood = (GameObject)Instantiate(bloodPrefab, hit.point, hitRotation);
+						Destroy(blood,0.2f);
 					}
 				}
 				Invoke("StopFire",0.2f);

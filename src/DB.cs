@@ -92,12 +92,9 @@ public class DB : MonoBehaviour {
 		// check for errors
 		if (www.error == null)
 		{
-			string dataString = string.Empty;
-			dataString = www.text;
-			string[] splitDataString = null;
 			// A reply of "1,3,2,0,7" gives launch Admob, pause Chartboost, game over Heyzap
 			// interstitial, level clear no ad and reward Heyzap reward.
-			splitDataString = dataString.Split(',');
+			string[] splitDataString = www.text.Split(',');
 			PlayerPrefs.SetString("onLoad", splitDataString[onLoadPlace]);
 			PlayerPrefs.SetString("onPause", splitDataString[onPausePlace]);
 			PlayerPrefs.SetString("onGameOver", splitDataString[onGameOverPlace]);

@@ -99,14 +99,14 @@ public class MovementScript : MonoBehaviour
             // so the -1 stays only when none of them match.
             if (Physics.Raycast(gameObject.transform.position + new Vector3(0, .7f, 0), transform.forward, 2.5f))
             {
-                move = (0);
-                moveMobile = (0);
+                move = 0;
+                moveMobile = 0;
                 anim.SetFloat("Speed", -1f);
             }
             else
             {
-                moveMobile = (7);
-                move = (5);
+                moveMobile = 7;
+                move = 5;
             }
         }
         else
@@ -114,14 +114,14 @@ public class MovementScript : MonoBehaviour
             // Backing uses a lower, longer ray: 0.3 up and 3 units behind.
             if (Physics.Raycast(gameObject.transform.position + new Vector3(0, .3f , 0), -transform.forward, 3f))
             {
-                move = (0);
-                moveMobile = (0);
+                move = 0;
+                moveMobile = 0;
                 anim.SetFloat("Speed", -1f);
             }
             else
             {
-                moveMobile = (7);
-                move = (5);
+                moveMobile = 7;
+                move = 5;
             }
         }
 

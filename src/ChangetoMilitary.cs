@@ -168,8 +168,8 @@ public class ChangetoMilitary : MonoBehaviour {
 	public void Military(){
 		drawWeaponFire=true;
 		hero=FindObjectOfType(typeof(HeroCamera)) as HeroCamera;
-		hero.heroHeight=1.5f;
-		hero.desDist=1.3f;
+		hero.heroHeight=finalheight;
+		hero.desDist=finaldist;
 		if(Application.loadedLevelName == "Level16" || Application.loadedLevelName == "Level28"){
 			stopFiring=false;
 		}

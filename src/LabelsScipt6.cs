@@ -11,13 +11,13 @@ public class LabelsScipt6 : MonoBehaviour {
 	public GameObject magicEffect;
 	private GameObject player;
 	private float distance;
-	private GameObject magicEffectDist;
+	private GameObject magicEffectDest;
 	public GameObject buttons;
 	public GameObject mainScript;
 	private bool oneTime;
 	public AudioClip swear;
 	public GameObject mafia;
-	private GameObject audioEffects;
+	private GameObject mafiaCamera;
   public GUIStyle guiStyle ;
   private EnteringCollider entering;
   private GameObject cameraComplete;
@@ -31,7 +31,7 @@ public class LabelsScipt6 : MonoBehaviour {
 	private GameObject playerCar;
 	private InstantiatePoliceCar instantiateCar;
 	private Busted bustedPlayer;
-  private float distance4;
+  private float mafiaDistance;
   public GameObject MafiaRagdoll;
 	private DieScript dieMafia;
 	private GameObject CarToChase;
@@ -87,11 +87,11 @@ public class LabelsScipt6 : MonoBehaviour {
       enteringCollider = FindObjectOfType(typeof(EnteringCollider)) as EnteringCollider;
       player = GameObject.FindGameObjectWithTag ("Enemy");
       entering = FindObjectOfType (typeof(EnteringCollider)) as EnteringCollider;
-      magicEffectDist = GameObject.FindGameObjectWithTag ("MagicEffectDest");
+      magicEffectDest = GameObject.FindGameObjectWithTag ("MagicEffectDest");
       movement = FindObjectOfType(typeof(MovementScript)) as MovementScript;
-      magicEffectDist.SetActive (false);
+      magicEffectDest.SetActive (false);
       oneTime = true;
-      audioEffects = GameObject.FindGameObjectWithTag("MafiaCamera");
+      mafiaCamera = GameObject.FindGameObjectWithTag("MafiaCamera");
 
     }
 
@@ -117,9 +117,9 @@ public class LabelsScipt6 : MonoBehaviour {
   /// </summary>
   void RecoverNavigator() {
     activateFinalPoint = true;
-                distance4 = Vector3.Distance (magicEffect.transform.position, mafia.transform.position);
-                Debug.Log(distance4);
-                if (distance4 < 15) {
+                mafiaDistance = Vector3.Distance (magicEffect.transform.position, mafia.transform.position);
+                Debug.Log(mafiaDistance);
+                if (mafiaDistance < 15) {
                     dieMafia.DiePlayer();
                 }
             }

@@ -9,13 +9,13 @@ public class LabelsScipt8 : MonoBehaviour {
     public GameObject magicEffect;
     private GameObject player;
     private float distance;
-    private GameObject magicEffectDist;
+    private GameObject magicEffectDest;
     public GameObject buttons;
     public GameObject mainScript;
     private bool oneTime;
     public AudioClip swear;
     public GameObject mafia;
-    private GameObject audioEffects;
+    private GameObject mafiaCamera;
     public GUIStyle guiStyle;
     private EnteringCollider entering;
     private GameObject cameraComplete;
@@ -29,14 +29,14 @@ public class LabelsScipt8 : MonoBehaviour {
     private GameObject playerCar;
     private InstantiatePoliceCar instantiateCar;
     private Busted bustedPlayer;
-    private float distance4;
+    private float mafiaDistance;
     public GameObject MafiaRagdoll;
     private DieScript dieMafia;
     private GameObject CarToChase;
     private LabelsScipt6 labelScript;
     private float distanceChase;
     private bool gameOver;
-    private GameObject insideCar1;
+    private GameObject partnerCar;
     private GameObject insideCar2;
     private GameObject partner;
     private GameObject robber2;
@@ -70,7 +70,7 @@ public class LabelsScipt8 : MonoBehaviour {
         oneTimePosition = true;
         // Looked up while the object is still active, then disabled. The reference is kept for
         // ChangeCamera2.
-        insideCar1 = GameObject.FindGameObjectWithTag("PartnerMafiaCar");
+        partnerCar = GameObject.FindGameObjectWithTag("PartnerMafiaCar");
         partner = GameObject.FindGameObjectWithTag("PartnerMafia");
         insideCar2 = GameObject.Find("InsideCar2");
         gameOver = false;
@@ -78,7 +78,7 @@ public class LabelsScipt8 : MonoBehaviour {
         oneTime = true;
         dieMafia = FindObjectOfType(typeof(DieScript)) as DieScript;
         activateFinalPoint = false;
-        insideCar1.SetActive(false);
+        partnerCar.SetActive(false);
         labels = FindObjectOfType(typeof(labelsScipt7)) as labelsScipt7;
         rotatetyre.rotateNow = false;
         playerCar = GameObject.FindGameObjectWithTag("Player");
@@ -88,12 +88,12 @@ public class LabelsScipt8 : MonoBehaviour {
         enteringCollider = FindObjectOfType(typeof(EnteringCollider)) as EnteringCollider;
         player = GameObject.FindGameObjectWithTag("Enemy");
         entering = FindObjectOfType(typeof(EnteringCollider)) as EnteringCollider;
-        magicEffectDist = GameObject.FindGameObjectWithTag("MagicEffectDest");
+        magicEffectDest = GameObject.FindGameObjectWithTag("MagicEffectDest");
         movement = FindObjectOfType(typeof(MovementScript)) as MovementScript;
-        magicEffectDist.SetActive(false);
+        magicEffectDest.SetActive(false);
         oneTime = true;
-        audioEffects = GameObject.FindGameObjectWithTag("MafiaCamera");
-        insideCar1.SetActive(false);
+        mafiaCamera = GameObject.FindGameObjectWithTag("MafiaCamera");
+        partnerCar.SetActive(false);
     }
 
 
@@ -112,9 +112,9 @@ public class LabelsScipt8 : MonoBehaviour {
     }
     void RecoverNavigator() {
         activateFinalPoint = true;
-        distance4 = Vector3.Distance(magicEffect.transform.position, mafia.transform.position);
-        Debug.Log(distance4);
-        if (distance4 < 15) {
+        mafiaDistance = Vector3.Distance(magicEffect.transform.position, mafia.transform.position);
+        Debug.Log(mafiaDistance);
+        if (mafiaDistance < 15) {
             dieMafia.DiePlayer();
         }
     }
@@ -145,7 +145,7 @@ public class LabelsScipt8 : MonoBehaviour {
         // only.
         if (enteringCollider.makeChild == false && InsideCarmafia == true) {
             partner.SetActive(false);
-            insideCar1.SetActive(true);
+            partnerCar.SetActive(true);
             InsideCarmafia = false;
         }
         // Timer expiry freezes time. Scheduled invokes such as FadeOut wait while timeScale is 0.
@@ -186,7 +186,7 @@ public class LabelsScipt8 : MonoBehaviour {
         mainCamera.SetActive(true);
         GUImanager.SetActive(true);
         PlayerPrefs.SetInt("EnableControls", 1);
-        insideCar1.SetActive(true);
+        partnerCar.SetActive(true);
         insideCar2.SetActive(true);
         GUImanager.SetActive(true);
         buttons.SetActive(true);
@@ -283,8 +283,8 @@ public class LabelsScipt8 : MonoBehaviour {
                     // navigator is shown.
                     PlayerPrefs.SetInt ("Counter", 2);
                     magicEffect.SetActive(false);
-                    magicEffectDist.SetActive(true);
-                    distance = Vector3.Distance(magicEffectDist.transform.position, player.transform.position);
+                    magicEffectDest.SetActive(true);
+                    distance = Vector3.Distance(magicEffectDest.transform.position, player.transform.position);
                     navigator.SetActive(true);
                     Debug.Log(distance);
                     // Within 15 units of the destination, the screen fades to black.

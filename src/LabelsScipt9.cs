@@ -11,13 +11,13 @@ public class LabelsScipt9 : MonoBehaviour {
 	public GameObject magicEffect;
 	private GameObject player;
 	private float distance;
-	private GameObject magicEffectDist;
+	private GameObject magicEffectDest;
 	public GameObject buttons;
 	public GameObject mainScript;
 	private bool oneTime;
 	public AudioClip swear;
 	public GameObject mafia;
-	private GameObject audioEffects;
+	private GameObject mafiaCamera;
   public GUIStyle guiStyle ;
   private EnteringCollider entering;
   private GameObject cameraComplete;
@@ -31,7 +31,7 @@ public class LabelsScipt9 : MonoBehaviour {
 	private GameObject playerCar;
 	private InstantiatePoliceCar instantiateCar;
 	private Busted bustedPlayer;
-  private float distance4;
+  private float mafiaDistance;
   public GameObject MafiaRagdoll;
 	private DieScript dieMafia;
 	private GameObject CarToChase;
@@ -92,11 +92,11 @@ public class LabelsScipt9 : MonoBehaviour {
       enteringCollider = FindObjectOfType(typeof(EnteringCollider)) as EnteringCollider;
       player = GameObject.FindGameObjectWithTag("Enemy");
       entering = FindObjectOfType(typeof(EnteringCollider)) as EnteringCollider;
-      magicEffectDist = GameObject.FindGameObjectWithTag("MagicEffectDest");
+      magicEffectDest = GameObject.FindGameObjectWithTag("MagicEffectDest");
       movement = FindObjectOfType(typeof(MovementScript)) as MovementScript;
-      magicEffectDist.SetActive(false);
+      magicEffectDest.SetActive(false);
       oneTime = true;
-      audioEffects = GameObject.FindGameObjectWithTag("MafiaCamera");
+      mafiaCamera = GameObject.FindGameObjectWithTag("MafiaCamera");
 
 
     }
@@ -114,13 +114,13 @@ public class LabelsScipt9 : MonoBehaviour {
       GUIManager.gameOver = true;
     }
   /// <summary>
-  /// distance4 is updated in OnGUI. If the mafia object is still within 15 units of the effect when
-  /// this runs, the player dies.
+  /// mafiaDistance is updated in OnGUI. If the mafia object is still within 15 units of the effect
+  /// when this runs, the player dies.
   /// </summary>
   void RecoverNavigator() {
     activateFinalPoint = true;
-                Debug.Log(distance4);
-                if (distance4 < 15) {
+                Debug.Log(mafiaDistance);
+                if (mafiaDistance < 15) {
                     dieMafia.DiePlayer();
                 }
             }
@@ -203,7 +203,7 @@ public class LabelsScipt9 : MonoBehaviour {
 		  
 		    // Measured on every GUI call while the game is running, so RecoverNavigator reads a
 		    // current value.
-		    distance4 = Vector3.Distance (magicEffect.transform.position, mafia.transform.position);
+		    mafiaDistance = Vector3.Distance (magicEffect.transform.position, mafia.transform.position);
         guiStyle.fontSize = 35;
         if (oneTime) {
 			     distance = Vector3.Distance (magicEffect.transform.position, player.transform.position);
